@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
 using Common.Utility;
-using Common.Data;
 using Common.Business;
 
 namespace Common.Business

@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Data;
 using Common.Utility;
-using Common.Data;
 using Common.BaseService;
 using System.Web.UI;
 using System.Web.UI.WebControls;

@@ -1,0 +1,8 @@
+#!/bin/sh
+# Stand-in for the client's printer: starts CUPS and makes a cups-pdf queue (Debian's cups and
+# printer-driver-cups-pdf) the default printer, so that a direct print lands as a PDF in ~/PDF.
+set -e
+pgrep -x cupsd >/dev/null || cupsd
+sleep 1
+lpadmin -p PDF -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd -E
+lpadmin -d PDF
