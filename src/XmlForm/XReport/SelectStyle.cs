@@ -19,8 +19,9 @@ namespace XmlForm.XReport
 			this.FilePath = FilePath;
 			this.Text = "选择打印样式";
 
+			// 列出文件名
 			foreach (string File in Files)
-				lstStyle.Items.Add(File.Substring(FilePath.Length));
+				lstStyle.Items.Add(File.Substring(File.LastIndexOfAny(new char[]{'\\', '/'}) + 1));
 			lstStyle.Dock = DockStyle.Fill;
 
 			Button btnOK = new Button();
