@@ -18,7 +18,7 @@ namespace Common.Business
 			String url = "";
 
 			// The url query parameter may be missing; the null check below handles that.
-			url = Request["url"];
+			url = Request.QueryString["url"];
 
 			TransferToHelp(url);
 		}
@@ -93,9 +93,10 @@ namespace Common.Business
 			Response.Write(Server.HtmlEncode(helpLink));
 		}
 
+		// 提示的帮助页面以功能名命名
 		private	String	GetFunction(String	functionName)
 		{
-			return "";
+			return functionName;
 		}
 	}
 }

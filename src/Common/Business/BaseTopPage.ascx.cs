@@ -12,7 +12,7 @@ namespace Common.Business
 	public class BaseTopPage : Common.Business.BasePage
 	{
 		//用户权限
-		private ArrayList rights;
+		protected ArrayList rights;
 		public BaseTopPage()
 		{
 			
@@ -25,8 +25,7 @@ namespace Common.Business
 		/// <returns>是否存在</returns>
 		public bool HaveRight(String functionName)
 		{
-			// Rights is never assigned in this class, so every check returns false unless a
-			// subclass fills it.
+			// Rights is filled by a subclass; until then every check returns false.
 			if (rights == null)
 			{
 				return false;

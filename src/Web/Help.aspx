@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Common.Business.BaseHelp" AutoEventWireup="true" %>
