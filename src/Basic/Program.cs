@@ -29,7 +29,7 @@ namespace Basic
 			// 表单：Xml目录中有同名xml的xsd
 			foreach (string XsdFile in Directory.GetFiles(Application.StartupPath + @"\Xml\", "*.xsd"))
 			{
-				string Name = Path.GetFileNameWithoutExtension(XsdFile.Substring(XsdFile.LastIndexOfAny(new char[]{'\\', '/'}) + 1));
+				string Name = Path.GetFileNameWithoutExtension(XsdFile);
 				if (File.Exists(Application.StartupPath + @"\Xml\" + Name + ".xml"))
 					lstSheets.Items.Add(Name);
 			}

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 
 namespace XmlForm.XReport
@@ -21,7 +22,7 @@ namespace XmlForm.XReport
 
 			// 列出文件名
 			foreach (string File in Files)
-				lstStyle.Items.Add(File.Substring(File.LastIndexOfAny(new char[]{'\\', '/'}) + 1));
+				lstStyle.Items.Add(Path.GetFileName(File));
 			lstStyle.Dock = DockStyle.Fill;
 
 			Button btnOK = new Button();
