@@ -27,10 +27,11 @@ namespace Basic
 		{
 			this.Text = "表单";
 			// 表单：Xml目录中有同名xml的xsd
-			foreach (string XsdFile in Directory.GetFiles(Application.StartupPath + @"\Xml\", "*.xsd"))
+			string XmlPath = Application.StartupPath + @"\Xml\";
+			foreach (string XsdFile in Directory.GetFiles(XmlPath, "*.xsd"))
 			{
 				string Name = Path.GetFileNameWithoutExtension(XsdFile);
-				if (File.Exists(Application.StartupPath + @"\Xml\" + Name + ".xml"))
+				if (File.Exists(XmlPath + Name + ".xml"))
 					lstSheets.Items.Add(Name);
 			}
 			lstSheets.Dock = DockStyle.Fill;
