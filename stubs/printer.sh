@@ -3,6 +3,6 @@
 # printer-driver-cups-pdf) the default printer, so that a direct print lands as a PDF in ~/PDF.
 set -e
 pgrep -x cupsd >/dev/null || cupsd
-sleep 1
+until lpstat -r 2>/dev/null | grep -q "is running"; do sleep 0.2; done
 lpadmin -p PDF -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd -E
 lpadmin -d PDF
