@@ -198,7 +198,7 @@ public class WebTests
 	public void HandleErrorRedirectsWithMessageAndHelp()
 	{
 		Run(p => p.HandleError(1001));
-		Assert.EndsWith("/site/DefaultError.aspx?ErrMsg=Record not found&HelpLink=help/1001.htm", context.Response.RedirectLocation);
+		Assert.EndsWith("/site/DefaultError.aspx?ErrMsg=Record+not+found&HelpLink=help%2f1001.htm", context.Response.RedirectLocation);
 	}
 
 	[Fact]

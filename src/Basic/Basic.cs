@@ -101,6 +101,7 @@ namespace Basic
 				if(IsWithDesign)
 				{
 					PrintReport.ShowDialog();	
+					PrintReport.Dispose();
 				}
 				else
 				{
@@ -159,6 +160,7 @@ namespace Basic
 			if(XMLFILESARR.Length>0)
 			{
 				DialogResult DR=frmSel.ShowDialog();
+				frmSel.Dispose();
 				Application.DoEvents();
 				// Returning null tells Print to stop; an empty string means no variants exist and
 				// the default layout is used.
@@ -167,6 +169,7 @@ namespace Basic
 			}
 			else
 			{
+				frmSel.Dispose();
 				string XSDFile=UserDataPath+FileName+".rpt.xml";
 				// A missing default layout is generated once, then the empty name is returned as
 				// usual.

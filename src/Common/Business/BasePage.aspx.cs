@@ -20,9 +20,9 @@ namespace Common.Business
 		public const String KEY_METHODID = "KEY_METHOD_ID";
 
 		//缓存URL配置信息
-		private static String pageSecureUrlBase;
-		private static String pageUrlBase;
-		private static String urlSuffix;
+		private String pageSecureUrlBase;
+		private String pageUrlBase;
+		private String urlSuffix;
 		
 		protected MsgStorage store;			//缓存后台传输数据的缓存对象
 		protected BaseAdminFlow adminFlow;	//反调用ADMIN对象	
@@ -31,9 +31,8 @@ namespace Common.Business
 		{
 			try
 			{
-				// Static fields are shared by every page and request, so the last request's host
-				// overwrites them. The catch leaves them as they were when no request context is
-				// present.
+				// Each page keeps its own request's host. The catch leaves them empty when no request
+				// context is present.
 				urlSuffix = Context.Request.Url.Host + Context.Request.ApplicationPath;
 				pageUrlBase = "http://" + urlSuffix;
 			}
@@ -46,8 +45,7 @@ namespace Common.Business
 			{
 				if (pageSecureUrlBase == null)
 				{
-					// Built once and cached for the life of the process, using whatever urlSuffix
-					// held at the first call.
+					// Built once per page from its request's urlSuffix.
 					pageSecureUrlBase =  (ApplicationConfiguration.EnableSsl ? "https://" : "http://") + urlSuffix;
 				}
 				return pageSecureUrlBase;
@@ -163,10 +161,8 @@ namespace Common.Business
 		/// <param name="e"></param>
         public void HandleError(ErrorInfo e)  
         {
-            // The description and help link are appended without URL encoding, so characters such
-            // as & or # will break the query.
             Response.Redirect("http://" + urlSuffix + "/DefaultError.aspx?ErrMsg=" +
-                e.ErrorDescription + "&HelpLink=" + e.HelpLink);
+                Server.UrlEncode(e.ErrorDescription) + "&HelpLink=" + Server.UrlEncode(e.HelpLink));
         }
 
 		/// <summary>
@@ -177,7 +173,7 @@ namespace Common.Business
 		{
 			ErrorInfo err = ExceptionHandler.GetError(errCode);
 			Response.Redirect("http://" + urlSuffix + "/DefaultError.aspx?ErrMsg=" +
-				   err.ErrorDescription + "&HelpLink=" + err.HelpLink);
+				   Server.UrlEncode(err.ErrorDescription) + "&HelpLink=" + Server.UrlEncode(err.HelpLink));
 		}
 
 		public void SetMethodID(Int32 methodID)
@@ -296,8 +292,8 @@ namespace Common.Business
 		/// <param name="dv">dataview</param>
 		public void FillRowToControl(DataView dv)
 		{
-			// Only the first row is used; an empty table leaves the controls untouched.
-			if (dv.Table.Rows.Count == 0)
+			// Only the first row is used; an empty view leaves the controls untouched.
+			if (dv.Count == 0)
 				return;
 			for (int i = 0; i < dv.Table.Columns.Count; ++i)
 			{
@@ -339,8 +335,8 @@ namespace Common.Business
 								break;
 							j++;
 						}
-						// The search by text is thrown away when j is reset, so only a match on
-						// the value selects an item.
+						// A match on the value comes first; the text match is kept for when no value matches.
+						int k = j;
 						j = 0;
 						while (j < d.Items.Count)
 						{
@@ -348,6 +344,8 @@ namespace Common.Business
 								break;
 							j++;
 						}
+						if (j == d.Items.Count)
+							j = k;
 	
 						// With no match the first item is selected.
 						if (j == d.Items.Count)
@@ -365,6 +363,7 @@ namespace Common.Business
 								break;
 							j++;
 						}
+						int k = j;
 						j = 0;
 						while (j < d.Items.Count)
 						{
@@ -372,6 +371,8 @@ namespace Common.Business
 								break;
 							j++;
 						}
+						if (j == d.Items.Count)
+							j = k;
 	
 						if (j == d.Items.Count)
 							j = 0;
