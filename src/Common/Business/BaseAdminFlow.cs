@@ -46,7 +46,7 @@ namespace Common.Business
 			this.store = MsgStorage.GetMsgStorage(page.Session);
 			this.page = page;
 
-            this.methodID = Int32.Parse((String) store.GetValue(1, "KEY_METHOD_ID"));
+            this.methodID = Int32.Parse((String) store.GetValue(1, BasePage.KEY_METHODID));
 			
 			this.LogonUser = page.LogonUser;
 
