@@ -32,8 +32,8 @@ namespace Basic
 			timer.Enabled=false;
 			try
 			{
-				XmlForm.DataAccessProxy.User XForm=new XmlForm.DataAccessProxy.User();
-				XForm.UserRenewal(HostName);
+				XmlForm.DataAccessProxy.User UserProxy=new XmlForm.DataAccessProxy.User();
+				UserProxy.UserRenewal(HostName);
 			}
 			catch
 			{}
@@ -45,7 +45,7 @@ namespace Basic
             string xsdPath = Application.StartupPath + @"\Xml\" + xsdName;
             string xmlPath = Application.StartupPath + @"\Xml\" + xmlName;
 			EditForm.EditForm XForm=new EditForm.EditForm(parent,SheetName,DatabaseName,xsdPath,xmlPath);
-            XmlForm.XForm.XForm.Sheets.Add(SheetName,(Object)XForm);
+            XmlForm.XForm.XForm.Sheets.Add(SheetName,XForm);
 			XForm.Show();
 			return XForm;
 		}
@@ -90,14 +90,14 @@ namespace Basic
 				// Saves pending edits first so the report prints current data; bf may be null only
 				// when FileName is given.
 				if(bf!=null)bf.Save(false);	
-				string XsdName=GetPrintFileName(bf,FileName);
+				string PrintFileName=GetPrintFileName(bf,FileName);
 				
-				string RptName=GetPrintExtendName(XsdName);
+				string RptName=GetPrintExtendName(PrintFileName);
 				if(RptName==null)return;
 				
 				Cursor.Current=Cursors.WaitCursor;
                 Report PrintReport;
-				PrintReport=new Report(bf,XsdName,RptName);
+				PrintReport=new Report(bf,PrintFileName,RptName);
 				if(IsWithDesign)
 				{
 					PrintReport.ShowDialog();	
@@ -123,30 +123,30 @@ namespace Basic
 		}
 		private string GetPrintFileName(XmlForm.XForm.XForm bf,string FileName)
 		{
-			string XsdName;
+			string PrintFileName;
 			if(FileName==null || FileName.Trim()=="")
 			{	
-				XsdName=bf.RptName;
-				if(XsdName==null || XsdName.Trim()=="")XsdName=bf.SheetName+".rpt.xml";
+				PrintFileName=bf.RptName;
+				if(PrintFileName==null || PrintFileName.Trim()=="")PrintFileName=bf.SheetName+".rpt.xml";
 			}
 			else
 			{
-				XsdName=FileName.Trim();	
+				PrintFileName=FileName.Trim();	
 			}
 
 			// Keeps only the last backslash-separated segment, so a full path becomes a bare file
 			// name before the Xml folder is searched.
-			string[] ar=XsdName.Split('\\');
-			XsdName=ar[ar.Length-1];
+			string[] ar=PrintFileName.Split('\\');
+			PrintFileName=ar[ar.Length-1];
 			// A name like "Order.rpt.xml" reduces to "Order", the text before its first dot; a
 			// name without that suffix is kept whole, dots included.
-			if(XsdName.EndsWith(".rpt.xml"))
+			if(PrintFileName.EndsWith(".rpt.xml"))
 			{
-				string[] arr=XsdName.Split('.');
-				XsdName=arr[0];
+				string[] arr=PrintFileName.Split('.');
+				PrintFileName=arr[0];
 			}
 
-			return XsdName;
+			return PrintFileName;
 		}
 		private string GetPrintExtendName(string FileName)
 		{
@@ -170,12 +170,12 @@ namespace Basic
 			else
 			{
 				frmSel.Dispose();
-				string XSDFile=UserDataPath+FileName+".rpt.xml";
+				string RptFile=UserDataPath+FileName+".rpt.xml";
 				// A missing default layout is generated once, then the empty name is returned as
 				// usual.
-				if(!File.Exists(XSDFile))
+				if(!File.Exists(RptFile))
 				{
-					CreatReport CR=new CreatReport(XSDFile);
+					CreatReport CR=new CreatReport(RptFile);
 					CR.SetupReport();
 				}
 			}
